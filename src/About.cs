@@ -69,6 +69,7 @@ namespace Ballochet3
            }
            else if (m_bAButtonDown)
            {
+               m_bAButtonDown = false;
                return 1;
            }
            if (GamePad.GetState(Globals.PlayerInd).Buttons.B == ButtonState.Pressed)
@@ -77,6 +78,7 @@ namespace Ballochet3
            }
            else if (m_bBButtonDown)
            {
+               m_bBButtonDown = false;
                return 1;
            }
 
