@@ -39,8 +39,8 @@ namespace Ballochet3
         public void Update(GameTime gameTime)
         {
             m_fScroll += gameTime.ElapsedGameTime.Milliseconds * m_fSpeed;
-            float fLastDepth = m_fScroll - (m_strLines.Length - 1) * m_fLineSpacing;
-            if (m_fViewDistance / (m_fViewDistance + fLastDepth) < m_fMinScale)
+            // The last line has gone once it is deeper than the depth drawn at m_fMinScale.
+            if (m_fScroll - (m_strLines.Length - 1) * m_fLineSpacing > m_fViewDistance * (1 / m_fMinScale - 1))
             {
                 m_fScroll = 0;
             }
