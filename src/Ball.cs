@@ -196,8 +196,8 @@ namespace Ballochet3
                 {
                     m_nBallTime = 0;
                     //this is the flashing target ball.  Toggle between 0 and 1, n and n+1... basically flasing this ball
-                    int nTemp = m_nBallIndex - m_nInitialBallIndex;
-                    nTemp = (nTemp + 1) & (0xfff8);
+                    int nTemp = m_nBallIndex - (m_nInitialBallIndex * 2);
+                    nTemp = (nTemp + 1) & 1;
                     m_nBallIndex = (m_nInitialBallIndex * 2) + nTemp;
                 }
             }

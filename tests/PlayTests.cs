@@ -99,6 +99,17 @@ namespace Ballochet3
         }
 
         [Fact]
+        public void TheThirdBallFlashesAfterHalfASecond()
+        {
+            // The third ball is colour 2, frames 4 and 5.
+            Ball objBall = BallAt(1, 600, 300);
+            objBall.BallIndex = 2;
+            Step(objBall, 32);
+            Assert.Equal(5, objBall.BallIndex);
+            objBall.Active = false;
+        }
+
+        [Fact]
         public void AFanPushesTheBallUp()
         {
             // Level 17 has a fan over x 520..669, y 194..551 that blows upwards.
