@@ -195,9 +195,9 @@ namespace Ballochet3
                     }
                     Scene.KillMe();
                     Timer.Reset();
-                    // On quit, a run is discarded if the score is still at most 500 and no
+                    // On quit, a run is discarded if its score is still at most 500 and no
                     // level-clear is pending.
-                    if(Globals.Score <= 500 && !m_bTriggered)
+                    if(m_nScore <= 500 && !m_bTriggered)
                     {
                         m_nScore = 0;
                         Globals.Score = 0;

@@ -59,8 +59,16 @@ namespace Ballochet3
             Assert.Equal(1, game.m_nScreen);
             Assert.Equal(0, Globals.Score);
 
-            game = Paused();
+            // A run that has cleared two levels scores 1000 and is kept.
+            game = TestGame.AtMainMenu();
+            game.Press(PadButtons.A);
+            for (int i = 1; i <= 2; i++)
+            {
+                game.Fire(0.68f, 10.5f);
+                Assert.True(game.RunUntil(() => Scene.SceneIndex == i, 800));
+            }
             Globals.Score = 600;
+            game.Press(PadButtons.Start);
             Choose(game, 3);
             Assert.Equal(600, Globals.Score);
 
