@@ -133,13 +133,13 @@ namespace Ballochet3
 
         public void EnableCollision()
         {
-            m_objBall.OnCollision += new OnCollisionEventHandler(MakeBounceSound);
+            m_objBall.OnCollision += new OnCollisionEventHandler(HandleCollision);
         }
 
         /// <summary>
         /// Returning true keeps the contact, so the physics engine still resolves the bounce.
         /// </summary>
-        public bool MakeBounceSound(Fixture fixtureA, Fixture fixtureB, Contact contact)
+        public bool HandleCollision(Fixture fixtureA, Fixture fixtureB, Contact contact)
         {
             if (contact.FixtureA.CollisionCategories == Category.Cat3)
             {

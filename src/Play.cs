@@ -97,7 +97,7 @@ namespace Ballochet3
         /// release-triggered, so the m_objBall and m_bTriggered checks at the call site stop a held
         /// button from firing repeatedly.
         /// </summary>
-        bool IsAButtonPressed()
+        bool IsFireButtonPressed()
         {
             GamePadState currentState;
            
@@ -290,7 +290,7 @@ namespace Ballochet3
             Cannon.Update(gameTime);
             LivesIndicator.Update(gameTime);
             Timer.Update(gameTime);
-            if(IsAButtonPressed() && LivesIndicator.Lives > 0)
+            if(IsFireButtonPressed() && LivesIndicator.Lives > 0)
             {
                 if (m_objBall == null || (!m_objBall.Active && !m_bTriggered))
                 {
