@@ -60,10 +60,9 @@ namespace Ballochet3
        /// </summary>
        public int Update(GameTime objGameTime)
        {
-           GamePadState gps = GamePad.GetState(Globals.PlayerInd);
+           GamePadState state = GamePad.GetState(Globals.PlayerInd);
 
-           GamePadButtons gpc = gps.Buttons;
-           if (gpc.A == ButtonState.Pressed)
+           if (state.Buttons.A == ButtonState.Pressed)
            {
                m_bAButtonDown = true;
            }
@@ -72,7 +71,7 @@ namespace Ballochet3
                m_bAButtonDown = false;
                return 1;
            }
-           if (GamePad.GetState(Globals.PlayerInd).Buttons.B == ButtonState.Pressed)
+           if (state.Buttons.B == ButtonState.Pressed)
            {
                m_bBButtonDown = true;
            }

@@ -126,7 +126,7 @@ namespace Ballochet3
 
             Vector2 vec = new Vector2(m_nX / Globals.MeterInPixels, m_nY / Globals.MeterInPixels);
             m_objBall = BodyFactory.CreateCircle(Globals.world, 15f/Globals.MeterInPixels, 1f, vec);
-            m_objBall.BodyType = FarseerPhysics.Dynamics.BodyType.Dynamic;
+            m_objBall.BodyType = BodyType.Dynamic;
             m_objBall.Restitution = 1f;
             m_objBall.Friction = 0.1f;
         }
@@ -220,17 +220,18 @@ namespace Ballochet3
                 }
             }
 
-            int[] nFanDir = new int[2];
-            Vector2 dx = m_objBall.Position * Globals.MeterInPixels;
-            int nCurX = (int)dx.X;
-            int nCurY = (int)dx.Y;
-            if (Scene.IsInFan(nCurX, nCurY, ref nFanDir[0], ref nFanDir[1]) == true)
+            int nFanDirX = 0;
+            int nFanDirY = 0;
+            Vector2 vec = m_objBall.Position * Globals.MeterInPixels;
+            int nCurX = (int)vec.X;
+            int nCurY = (int)vec.Y;
+            if (Scene.IsInFan(nCurX, nCurY, ref nFanDirX, ref nFanDirY) == true)
             {
                 if( m_bFanOrMagnetTriggered == false)
                 {
                     // The fan pushes with half its direction vector as an impulse, applied every
                     // frame the ball is inside the fan.
-                    m_objBall.ApplyLinearImpulse(new Vector2(nFanDir[0] / 2f, nFanDir[1] / 2f));
+                    m_objBall.ApplyLinearImpulse(new Vector2(nFanDirX / 2f, nFanDirY / 2f));
                 }
             }
             else
@@ -245,11 +246,10 @@ namespace Ballochet3
                 return;
 
             Vector2 vec = m_objBall.Position *Globals.MeterInPixels;
-            float f = m_objBall.Rotation;
             // The origin is taken from the first texture, so every frame must match its size for
             // the rotation to stay centred.
             Vector2 objOrigin = new Vector2(m_objBalls[0].Width / 2f, m_objBalls[0].Height / 2f);
-            spriteBatch.Draw(m_objBalls[m_nBallIndex], vec, null, Color.White, f, objOrigin, 1.0f, SpriteEffects.None, 0);
+            spriteBatch.Draw(m_objBalls[m_nBallIndex], vec, null, Color.White, m_objBall.Rotation, objOrigin, 1.0f, SpriteEffects.None, 0);
         }
     }
 }

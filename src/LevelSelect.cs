@@ -152,8 +152,7 @@ namespace Ballochet3
                 }
 
                 // Check for hit on A Button
-                GamePadButtons b = state.Buttons;
-                if (b.A == ButtonState.Pressed)
+                if (state.Buttons.A == ButtonState.Pressed)
                 {
                     m_bAButtonDown = true;
                 }
