@@ -406,10 +406,8 @@ namespace Ballochet3
                 {
                     int nWidth = m_objGameOver.Width;
                     int nHeight = m_objGameOver.Height;
-                    // This centres the image on a fixed 1280x720 screen. The screens below centre
-                    // on Globals.ScreenWidth and ScreenHeight instead.
-                    int nX = (1280 - nWidth) / 2;
-                    int nY = (720 - nHeight) / 2;
+                    int nX = (Globals.ScreenWidth - nWidth) / 2;
+                    int nY = (Globals.ScreenHeight - nHeight) / 2;
 
                     spriteBatch.Draw(m_objGameOver, new Rectangle(nX, nY, nWidth, nHeight), Color.White);
                     // Draw publishes the final score each frame while the game-over or success
