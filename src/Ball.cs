@@ -222,10 +222,7 @@ namespace Ballochet3
 
             int nFanDirX = 0;
             int nFanDirY = 0;
-            Vector2 vec = m_objBall.Position * Globals.MeterInPixels;
-            int nCurX = (int)vec.X;
-            int nCurY = (int)vec.Y;
-            if (Scene.IsInFan(nCurX, nCurY, ref nFanDirX, ref nFanDirY) == true)
+            if (Scene.IsInFan(CurrentX, CurrentY, ref nFanDirX, ref nFanDirY) == true)
             {
                 if( m_bFanOrMagnetTriggered == false)
                 {
